@@ -53,7 +53,7 @@ public class GameTests
         said = Play("W", "W", "Return");
         Assert.Contains("(sound) theme", said);
         Assert.Contains("[GameScene] at (16.0, 0.0, 20.0) facing 0 | health 200", said);
-        Assert.False(AudioManager.instance.GetClip("menuTheme").isPlaying);
+        Assert.Null(AudioManager.instance.GetClip("menuTheme"));
 
         Restart();
         Play("S", "S", "S", "Return");
@@ -69,9 +69,12 @@ public class GameTests
         audio.PlayAudioClip("doorOpen", 1, 1);
         Assert.Contains("(sound) doorOpen at volume 0.5", screen.ToString());
         audio.StopPlayingClip("menuTheme");
-        Assert.False(audio.GetClip("menuTheme").isPlaying);
+        Assert.Null(audio.GetClip("menuTheme"));
+        int sources = audio.GetComponents<AudioSource>().Length;
+        audio.PlayAudioClip("eatFood", 1, 1);
+        Assert.Equal(sources, audio.GetComponents<AudioSource>().Length);
         Assert.True(audio.GetClip("doorOpen").isPlaying);
-        Assert.Null(audio.GetClip("eatFood"));
+        Assert.Null(audio.GetClip("keyPickup"));
 
         Level("Escape", "S", "S", "S", "S", "Return", "");
         Assert.Equal("[MainMenu] option 0", Game.Status());
@@ -103,8 +106,10 @@ public class GameTests
 
         Assert.EndsWith("paused, option 4", Play("Escape", "S", "S", "S", "S", "S"));
         Assert.EndsWith("[MainMenu] option 0", Play("Return"));
-        Assert.False(AudioManager.instance.GetClip("theme").isPlaying);
+        Assert.Null(AudioManager.instance.GetClip("theme"));
         Assert.Contains("[GameScene]", Play("Return"));
+        Play("Escape", "S", "Return", "RightArrow");
+        Assert.Equal(0.6f, Array.Find(AudioManager.instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "theme").volume, 4);
     }
 
     [Fact]
@@ -164,6 +169,10 @@ public class GameTests
         Assert.InRange(distance, 10, 11);
         Assert.True(Vector3.Dot(ahead.transform.forward, (Player - ahead.transform.position) / distance) > 0.99f);
         Assert.Contains("Damage Taken: 5 HP: 195", Play("", ""));
+        // twice the game time a frame, as at half the frame rate: still a shot each 4 s
+        Time.timeScale = 2;
+        Assert.Contains("HP: 185", Play("", "", "", "", "", "", "", "", ""));
+        Time.timeScale = 1;
 
         Assert.False(behind.seenPlayer);
         Play("D", "W", "W");
@@ -278,11 +287,11 @@ public class GameTests
         Level();
         PlayerManager.instance.playerHealth.TakeDamage(200);
         Assert.Contains("(sound) deathTheme", Play(""));
-        Assert.False(AudioManager.instance.GetClip("theme").isPlaying);
+        Assert.Null(AudioManager.instance.GetClip("theme"));
         string said = Play("Space");
         Assert.Contains("(sound) theme", said);
         Assert.Contains("[GameScene] at (16.0, 0.0, 20.0) facing 0 | health 200", said);
-        Assert.False(AudioManager.instance.GetClip("deathTheme").isPlaying);
+        Assert.Null(AudioManager.instance.GetClip("deathTheme"));
     }
 
     [Fact]

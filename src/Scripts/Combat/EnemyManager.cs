@@ -11,7 +11,7 @@ public class EnemyScript : MonoBehaviour
     private int numOfRays = 85;
     private float enemySpeed = 24f;
     private float distanceFromPlayerToAttack = 10f;
-    private float attackCooldown = 200f;
+    private float attackCooldown = 4f;
     private int enemyDamage = 5;
 
     public Rigidbody rb;
@@ -132,11 +132,11 @@ public class EnemyScript : MonoBehaviour
 
     public IEnumerator DamageCooldown()
     {
-        yield return new WaitForSeconds(attackCooldown * Time.deltaTime);
+        yield return new WaitForSeconds(attackCooldown);
 
         canAttack = true;
 
-        yield return new WaitForSeconds(attackCooldown/1.5f * Time.deltaTime);
+        yield return new WaitForSeconds(attackCooldown/1.5f);
 
         enemyTexture.sprite = enemyIdleTex;
 

@@ -50,7 +50,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayAudioClip(string clipName, float volume, float pitch)
     {
-        audioSource = gameObject.AddComponent<AudioSource>();
+        audioSource = System.Array.Find(GetComponents<AudioSource>(), source => !source.isPlaying) ?? gameObject.AddComponent<AudioSource>();
         audioSource.clip = audioClipObjects.Find(AudioClipObject => AudioClipObject.name == clipName).clip;
         audioSource.volume = volume * globalVolume;
         audioSource.pitch = pitch;
@@ -71,7 +71,7 @@ public class AudioManager : MonoBehaviour
     {
         foreach (var source in GetComponents<AudioSource>())
         {
-            if (source.clip.name == clipName)
+            if (source.clip.name == clipName && source.isPlaying)
             {
                 return source;
             }
